@@ -311,7 +311,7 @@ namespace EvdaRio
             resources.ApplyResources(this.cbComList, "cbComList");
             this.cbComList.Name = "cbComList";
             this.cbComList.DropDown += new System.EventHandler(this.cbComList_DropDown);
-            this.cbComList.TextChanged += new System.EventHandler(this.cbComList_TextChanged);
+            this.cbComList.SelectedIndexChanged += new System.EventHandler(this.cbComList_TextChanged);
             // 
             // cbFlowCtrlList
             // 
@@ -324,7 +324,7 @@ namespace EvdaRio
             resources.GetString("cbFlowCtrlList.Items3")});
             resources.ApplyResources(this.cbFlowCtrlList, "cbFlowCtrlList");
             this.cbFlowCtrlList.Name = "cbFlowCtrlList";
-            this.cbFlowCtrlList.TextChanged += new System.EventHandler(this.cbFlowCtrlList_TextChanged);
+            this.cbFlowCtrlList.SelectedIndexChanged += new System.EventHandler(this.cbFlowCtrlList_TextChanged);
             // 
             // cbDataBitsList
             // 
@@ -332,7 +332,7 @@ namespace EvdaRio
             this.cbDataBitsList.FormattingEnabled = true;
             resources.ApplyResources(this.cbDataBitsList, "cbDataBitsList");
             this.cbDataBitsList.Name = "cbDataBitsList";
-            this.cbDataBitsList.TextChanged += new System.EventHandler(this.cbDataBitsList_TextChanged);
+            this.cbDataBitsList.SelectedIndexChanged += new System.EventHandler(this.cbDataBitsList_TextChanged);
             // 
             // lbFlowCtrlList
             // 
@@ -350,7 +350,7 @@ namespace EvdaRio
             this.cbParityList.FormattingEnabled = true;
             resources.ApplyResources(this.cbParityList, "cbParityList");
             this.cbParityList.Name = "cbParityList";
-            this.cbParityList.TextChanged += new System.EventHandler(this.cbParityList_TextChanged);
+            this.cbParityList.SelectedIndexChanged += new System.EventHandler(this.cbParityList_TextChanged);
             // 
             // cbStopBitsList
             // 
@@ -358,7 +358,7 @@ namespace EvdaRio
             this.cbStopBitsList.FormattingEnabled = true;
             resources.ApplyResources(this.cbStopBitsList, "cbStopBitsList");
             this.cbStopBitsList.Name = "cbStopBitsList";
-            this.cbStopBitsList.TextChanged += new System.EventHandler(this.cbStopBitsList_TextChanged);
+            this.cbStopBitsList.SelectedIndexChanged += new System.EventHandler(this.cbStopBitsList_TextChanged);
             // 
             // lbParityList
             // 
@@ -376,7 +376,7 @@ namespace EvdaRio
             this.cbBaudRateList.FormattingEnabled = true;
             resources.ApplyResources(this.cbBaudRateList, "cbBaudRateList");
             this.cbBaudRateList.Name = "cbBaudRateList";
-            this.cbBaudRateList.TextChanged += new System.EventHandler(this.cbBaudRateList_TextChanged);
+            this.cbBaudRateList.SelectedIndexChanged += new System.EventHandler(this.cbBaudRateList_TextChanged);
             // 
             // lbBaudRateList
             // 
