@@ -93,7 +93,8 @@ namespace PrinterUpdateTool.Tests
                     List<Control> controls = All(open).ToList();
                     controls.OfType<ComboBox>().First(box => box.DropDownStyle == ComboBoxStyle.DropDown && box.Visible).Text = FileToChoose;
                     FileToChoose = null;
-                    controls.OfType<Button>().First(button => button.Text.Replace("&", "") == "Open").PerformClick();
+                    // Clicked after this tick, so that a message box the dialog shows is answered too.
+                    open.BeginInvoke((MethodInvoker)controls.OfType<Button>().First(button => button.Text.Replace("&", "") == "Open").PerformClick);
                 }
             }
         }

@@ -644,8 +644,8 @@ namespace EvdaRio
         public string UploadFileExte = "";
         public byte[] UploadFileData;
         protected uint[] CRCtbl = new uint[] {
-            0xEDB88320, 0xF00F9344, 0xD6D6A3E8, 0xCB61B38C, 0x0, 0x1DB71064, 0x3B6E20C8, 0x26D930AC,
-            0x76DC4190, 0x6B6B51F4, 0x4DB26158, 0x5005713C, 0x9B64C2B0, 0x86D3D2D4, 0xA00AE278, 0xBDBDF21C
+            0x0, 0x1DB71064, 0x3B6E20C8, 0x26D930AC, 0x76DC4190, 0x6B6B51F4, 0x4DB26158, 0x5005713C,
+            0xEDB88320, 0xF00F9344, 0xD6D6A3E8, 0xCB61B38C, 0x9B64C2B0, 0x86D3D2D4, 0xA00AE278, 0xBDBDF21C
         };
         #endregion
         /**************Language type Change*****************/
@@ -1772,7 +1772,7 @@ namespace EvdaRio
                 }
                 else {
                     for (int i = 0; i < newLen; i++)
-                        ReceData_Save[ReceNumTemp- 1 + i] = ReceData[i];
+                        ReceData_Save[ReceNumTemp + i] = ReceData[i];
                 }
 
             }
