@@ -1296,7 +1296,7 @@ namespace EvdaRio
         }
         /// <summary>
         /// The DataSource is replaced only when the port names differ. Reassigning it changes the
-        /// selection and raises TextChanged, which starts a reconnect. The USB list is always
+        /// selection and raises SelectedIndexChanged, which starts a reconnect. The USB list is always
         /// rebuilt as "USB0".."USBn-1" from the device count.
         /// </summary>
         private void UpDatacbComList()
@@ -1866,7 +1866,7 @@ namespace EvdaRio
             }
             // If the type did not change, as when re-selecting the same entry, the port is
             // reopened directly. Otherwise UpDatacbComList refills the list, and the resulting
-            // cbComList text change starts the connect.
+            // cbComList selection change starts the connect.
             if (PortTypeTemp == PortType)
                 StartPrinter();
 

@@ -22,6 +22,9 @@ namespace libUsbContorl
                 Device.Write(printers[0], data, length);
         }
 
+        /// <summary>
+        /// Nothing stays open between sends, so there is nothing to close.
+        /// </summary>
         public void CloseUSBPort()
         {
         }
