@@ -1,7 +1,6 @@
 // Stand-in for the printer devices behind libUsbContorl: each device is a file in the working
 // directory, named as Windows names the port (USB001, USB002, ... for USB printers, LPT1 for a
 // parallel port). What is sent to a device is appended to its file, so a run can read it back.
-using System;
 using System.IO;
 using System.Linq;
 
@@ -19,10 +18,10 @@ namespace libUsbContorl
         /// </summary>
         public static bool Write(string name, byte[] data, int length)
         {
-            if (string.IsNullOrEmpty(name) || !File.Exists(name))
+            if (!File.Exists(name))
                 return false;
             using (FileStream file = new FileStream(name, FileMode.Append, FileAccess.Write, FileShare.ReadWrite))
-                file.Write(data, 0, Math.Min(length, data.Length));
+                file.Write(data, 0, length);
             return true;
         }
     }
