@@ -61,6 +61,11 @@ namespace PrinterUpdateTool.Tests
                     SerialPort port = run.Get<SerialPort>("serialPort_GP");
                     Assert.Equal("COM1", port.PortName);
                     Assert.Equal(115200, port.BaudRate);
+                    run.Get<ComboBox>("cbParityList").SelectedIndex = 2;
+                    run.Get<ComboBox>("cbDataBitsList").SelectedIndex = 1;
+                    Assert.True(port.IsOpen);
+                    Assert.Equal(Parity.Even, port.Parity);
+                    Assert.Equal(7, port.DataBits);
                     using (SerialPort peer = new SerialPort("COM1.peer") { ReadTimeout = 2000 })
                     {
                         peer.Open();
@@ -77,6 +82,19 @@ namespace PrinterUpdateTool.Tests
                 {
                     socat.Kill();
                 }
+            }
+        }
+
+        [Fact]
+        public void DevicePlugReopensThePort()
+        {
+            using (FormRun run = new FormRun())
+            {
+                Assert.Equal("已断开", run.Get<Label>("lbStateMsg").Text);
+                File.WriteAllBytes("USB001", new byte[0]);
+                Message plug = Message.Create(run.Form.Handle, 0x0219, (IntPtr)0x0007, IntPtr.Zero);
+                run.Call("WndProc", plug);
+                Assert.True(FormRun.Pump(() => Connected(run)));
             }
         }
 

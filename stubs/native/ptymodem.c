@@ -1,11 +1,15 @@
-/* Stand-in for a serial port's modem lines, preloaded with LD_PRELOAD: a pseudo-terminal has no
-   modem lines, so the modem-line ioctls fail on it. Where the real ioctl fails, this answers
-   TIOCMGET, TIOCMSET, TIOCMBIS and TIOCMBIC from a kept line state, with CTS, DSR and CD always
-   raised, as a printer that is ready to take data. */
+/* Stand-in for a serial port's modem lines and line settings, preloaded with LD_PRELOAD: a
+   pseudo-terminal has no modem lines, so the modem-line ioctls fail on it. Where the real ioctl
+   fails, this answers TIOCMGET, TIOCMSET, TIOCMBIS and TIOCMBIC from a kept line state, with CTS,
+   DSR and CD always raised, as a printer that is ready to take data. A pseudo-terminal also keeps
+   no parity and always 8 data bits, so tcsetattr fails with EINVAL when Even parity or 5-7 data
+   bits are asked for; there this reports success, as a real serial port that takes them. */
 #define _GNU_SOURCE
 #include <dlfcn.h>
+#include <errno.h>
 #include <stdarg.h>
 #include <sys/ioctl.h>
+#include <termios.h>
 
 static int lines = 0;
 
@@ -28,4 +32,13 @@ int ioctl(int fd, unsigned long request, ...)
     case TIOCMBIC: lines &= ~*(int *)arg; return 0;
     }
     return result;
+}
+
+int tcsetattr(int fd, int actions, const struct termios *settings)
+{
+    static int (*real_tcsetattr)(int, int, const struct termios *);
+    if (!real_tcsetattr)
+        real_tcsetattr = (int (*)(int, int, const struct termios *))dlsym(RTLD_NEXT, "tcsetattr");
+    int result = real_tcsetattr(fd, actions, settings);
+    return result != 0 && errno == EINVAL ? 0 : result;
 }
