@@ -1,12 +1,16 @@
 using System;
+using System.ComponentModel;
 using System.Diagnostics;
 using System.IO;
 using System.IO.Ports;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
 using System.Text;
 using System.Windows.Forms;
+using Microsoft.Win32;
+using SocketLib.Model;
 using Xunit;
 
 namespace PrinterUpdateTool.Tests
@@ -61,6 +65,12 @@ namespace PrinterUpdateTool.Tests
                     SerialPort port = run.Get<SerialPort>("serialPort_GP");
                     Assert.Equal("COM1", port.PortName);
                     Assert.Equal(115200, port.BaudRate);
+                    // The last entries of the data-bits and stop-bits lists are ones the port takes.
+                    ComboBox dataBits = run.Get<ComboBox>("cbDataBitsList"), stopBits = run.Get<ComboBox>("cbStopBitsList");
+                    dataBits.SelectedIndex = dataBits.Items.Count - 1;
+                    stopBits.SelectedIndex = stopBits.Items.Count - 1;
+                    Assert.Equal(5, port.DataBits);
+                    Assert.Equal(StopBits.One, port.StopBits);
                     run.Get<ComboBox>("cbParityList").SelectedIndex = 2;
                     run.Get<ComboBox>("cbDataBitsList").SelectedIndex = 1;
                     Assert.True(port.IsOpen);
@@ -109,6 +119,24 @@ namespace PrinterUpdateTool.Tests
                 run.Form.SendData2Printer(new byte[] { 0x1B, 0x40 });
                 Assert.Equal(new byte[] { 0x1B, 0x40 }, File.ReadAllBytes(run.Device("LPT1")));
             }
+            // A machine without parallel ports has no PARALLEL PORTS key: the list stays empty.
+            RegistryKey deviceMap = Registry.LocalMachine.OpenSubKey(@"HARDWARE\DEVICEMAP", true);
+            deviceMap.DeleteSubKeyTree("PARALLEL PORTS");
+            try
+            {
+                using (FormRun run = new FormRun("LPT1"))
+                {
+                    run.Get<ComboBox>("cbPort").SelectedIndex = 2;
+                    Assert.Empty(run.Get<ComboBox>("cbComList").Items);
+                    Assert.Equal("已断开", run.Get<Label>("lbStateMsg").Text);
+                }
+            }
+            finally
+            {
+                using (RegistryKey ports = deviceMap.CreateSubKey("PARALLEL PORTS"))
+                    ports.SetValue(@"\Device\Parallel0", @"\DosDevices\LPT1");
+                deviceMap.Close();
+            }
         }
 
         [Fact]
@@ -138,9 +166,21 @@ namespace PrinterUpdateTool.Tests
                         stream.Write(new byte[] { 3 }, 0, 1);
                         Assert.True(FormRun.Pump(() => run.Get<int>("m_ReceNum") == 3));
                         Assert.Equal(new byte[] { 1, 2, 3 }, run.Get<byte[]>("ReceData_Save").Take(3));
+                        // Past the 50,000,000-byte limit the buffer starts again with the bytes
+                        // that overflowed it.
+                        typeof(EvdaRio.EvdaRio).GetField("m_ReceNum", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(run.Form, 49999999);
+                        stream.Write(new byte[] { 4, 5 }, 0, 2);
+                        Assert.True(FormRun.Pump(() => run.Get<int>("m_ReceNum") == 1));
+                        Assert.Equal(5, run.Get<byte[]>("ReceData_Save")[0]);
                         run.Click("btOpen_Close_Port");
                         Assert.Equal(0, stream.Read(got, 0, 4));
                     }
+                    // A reset by the peer ends that connection, and the program goes on.
+                    run.Click("btOpen_Close_Port");
+                    Socket reset = listener.AcceptSocket();
+                    reset.LingerState = new LingerOption(true, 0);
+                    reset.Close();
+                    Assert.True(FormRun.Pump(() => run.Get<BindingList<MyTCPClient>>("lstClient").Count == 0));
                 }
             }
             finally

@@ -862,6 +862,9 @@ namespace EvdaRio
         private string[] GetComList()
         {
             RegistryKey keyCom = Microsoft.Win32.Registry.LocalMachine.OpenSubKey("HARDWARE").OpenSubKey("DEVICEMAP").OpenSubKey("SERIALCOMM");
+            // A machine without serial ports has no such key; UpDatacbComList takes null as no ports.
+            if (keyCom == null)
+                return null;
             string[] sSubKeys = keyCom.GetValueNames();
             string[] sCom = new string[sSubKeys.Length];
             for (int i = 0; i < sSubKeys.Length; i++)
@@ -879,6 +882,9 @@ namespace EvdaRio
         private string[] GetLptList()
         {
             RegistryKey keyCom = Microsoft.Win32.Registry.LocalMachine.OpenSubKey("HARDWARE").OpenSubKey("DEVICEMAP").OpenSubKey("PARALLEL PORTS");
+            // A machine without parallel ports has no such key; UpDatacbComList takes null as no ports.
+            if (keyCom == null)
+                return null;
             string[] sSubKeys = keyCom.GetValueNames();
             string[] sCom = new string[sSubKeys.Length];
             for (int i = 0; i < sSubKeys.Length; i++)
@@ -958,6 +964,9 @@ namespace EvdaRio
                 readTempString = readTemp.Split(new string[2] { "<DataBits_Start>", "<DataBits_End>" }, StringSplitOptions.None);
                 if (readTempString.Length > 2)
                     DataBits = readTempString[1];
+                readTempString = readTemp.Split(new string[2] { "<Parity_Start>", "<Parity_End>" }, StringSplitOptions.None);
+                if (readTempString.Length > 2)
+                    Parity = readTempString[1];
                 readTempString = readTemp.Split(new string[2] { "<StopBits_Start>", "<StopBits_End>" }, StringSplitOptions.None);
                 if (readTempString.Length > 2)
                     StopBits = readTempString[1];
@@ -1039,6 +1048,8 @@ namespace EvdaRio
         public void StartPrinter()//
         {
             if (PortType == PORTUSB) {
+                // The handle still open, as on a device change, is closed before reopening.
+                if (fs >= 0) print.CloseUsb(fs1);
                 fs = print.OpenUsb(vid,pid);
                 fs1 = (ushort)fs;
                 if (fs>=0) {
@@ -1256,15 +1267,15 @@ namespace EvdaRio
         }
         private string[] GetDataBitsList()
         {
-            return (new string[] { "8", "7", "6", "5", "4" });
+            return (new string[] { "8", "7", "6", "5" });
         }
         /// <summary>
-        /// Reversed enum names give OnePointFive, Two, One, None, so index 2 in EvdaRio_Load
-        /// selects "One".
+        /// Reversed enum names give OnePointFive, Two, One, so index 2 in EvdaRio_Load selects
+        /// "One". None is left out, because SerialPort takes no StopBits.None.
         /// </summary>
         private string[] GetStopBitsList()
         {
-            string[] slist = Enum.GetNames(typeof(StopBits));
+            string[] slist = Array.FindAll(Enum.GetNames(typeof(StopBits)), name => name != "None");
             Array.Reverse(slist, 0, slist.Length);
             return slist;
         }
@@ -1576,8 +1587,9 @@ namespace EvdaRio
             }
         }
         /// <summary>
-        /// EndRead returning 0 means the peer closed the connection; that client is then
-        /// disconnected and dropped. Otherwise the next BeginRead keeps the listen loop going.
+        /// EndRead returning 0 means the peer closed the connection, and a reset by the peer counts
+        /// the same; that client is then disconnected and dropped. Otherwise the next BeginRead
+        /// keeps the listen loop going.
         /// </summary>
         private void TCPCallBack(IAsyncResult ar)
         {
@@ -1586,8 +1598,23 @@ namespace EvdaRio
             if (client.NetWork.Connected)
             {
                 //引起通讯断续的最大根源：读到的数据量为0时仍不终止本次监听过程
-                NetworkStream ns = client.NetWork.GetStream();
-                byte[] buff = new byte[ns.EndRead(ar)];
+                NetworkStream ns = null;
+                int readLen = 0;
+                try
+                {
+                    ns = client.NetWork.GetStream();
+                    readLen = ns.EndRead(ar);
+                }
+                catch (InvalidOperationException)
+                {
+                    // Closed here while the read waited, as by SocketClose, which drops the client.
+                    return;
+                }
+                catch (IOException)
+                {
+                    // A reset by the peer counts as the peer closing: readLen stays 0.
+                }
+                byte[] buff = new byte[readLen];
                 Array.Copy(client.buffer, buff, buff.Length);
                 if (buff.Length > 0)
                 {
@@ -1756,7 +1783,8 @@ namespace EvdaRio
             if (m_ReceNum > (int)ReceMaxNun)
             {
                 bSaveFile = true;
-                int num = m_ReceNum;
+                // Past the limit the buffer starts again with the bytes that overflowed it.
+                int num = m_ReceNum - (int)ReceMaxNun;
                 while ((num - ReceMaxNun > ReceMaxNun)) ;
                 int i;
                 for (i = num - 1; i >= 0; i--)
@@ -1978,6 +2006,7 @@ namespace EvdaRio
                     // inside the switch.
                     StreamReader sw = new StreamReader(UploadFilePath);
                     UploadFileData = StreamToBytes(sw.BaseStream);
+                    sw.Close();
                 }
             }
 
@@ -2213,11 +2242,14 @@ namespace EvdaRio
             resources.ApplyResources(this.gbUartSet, "gbUartSet");
             resources.ApplyResources(this.btn_clear_ttf, "btn_clear_ttf");
             // The lists are rebound in the same order as the designer items, so saved indices and
-            // the Handshake cast stay valid. Setting cbPort.SelectedIndex to 0 afterwards switches
-            // the port type back to USB.
+            // the Handshake cast stay valid, and the flow-control choice is selected again after
+            // its rebind. Setting cbPort.SelectedIndex to 0 afterwards switches the port type back
+            // to USB.
             cbupdatetype.DataSource = (new string[] { resources.GetString("cbupdatetype.Items"), resources.GetString("cbupdatetype.Items1"), resources.GetString("cbupdatetype.Items2") });
             cbPort.DataSource = (new string[] { resources.GetString("cbPort.Items"), resources.GetString("cbPort.Items1"), resources.GetString("cbPort.Items2"), resources.GetString("cbPort.Items3") });
+            int flowCtrlIndex = cbFlowCtrlList.SelectedIndex;
             cbFlowCtrlList.DataSource = (new string[] { resources.GetString("cbFlowCtrlList.Items"), resources.GetString("cbFlowCtrlList.Items1"), resources.GetString("cbFlowCtrlList.Items2"), resources.GetString("cbFlowCtrlList.Items3") });
+            cbFlowCtrlList.SelectedIndex = flowCtrlIndex;
             cbPort.SelectedIndex = 0;
         }
         private void LanguageToChinese()
