@@ -72,7 +72,7 @@ namespace PrinterUpdateTool.Tests
                     Assert.Equal(5, port.DataBits);
                     Assert.Equal(StopBits.One, port.StopBits);
                     run.Get<ComboBox>("cbParityList").SelectedIndex = 2;
-                    run.Get<ComboBox>("cbDataBitsList").SelectedIndex = 1;
+                    dataBits.SelectedIndex = 1;
                     Assert.True(port.IsOpen);
                     Assert.Equal(Parity.Even, port.Parity);
                     Assert.Equal(7, port.DataBits);

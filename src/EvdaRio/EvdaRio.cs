@@ -1270,13 +1270,14 @@ namespace EvdaRio
             return (new string[] { "8", "7", "6", "5" });
         }
         /// <summary>
-        /// Reversed enum names give OnePointFive, Two, One, so index 2 in EvdaRio_Load selects
-        /// "One". None is left out, because SerialPort takes no StopBits.None.
+        /// Reversed enum names give OnePointFive, Two, One, None, and None, last, is cut off because
+        /// SerialPort takes no StopBits.None. Index 2 in EvdaRio_Load selects "One".
         /// </summary>
         private string[] GetStopBitsList()
         {
-            string[] slist = Array.FindAll(Enum.GetNames(typeof(StopBits)), name => name != "None");
+            string[] slist = Enum.GetNames(typeof(StopBits));
             Array.Reverse(slist, 0, slist.Length);
+            Array.Resize(ref slist, slist.Length - 1);
             return slist;
         }
         #endregion
