@@ -698,7 +698,7 @@ namespace EvdaRio
             cbPort.SelectedIndex = 0;
             cbupdatetype.SelectedIndex = 0;
 
-            cbBaudRateList.DataSource = GetRautBitsList();
+            cbBaudRateList.DataSource = GetBaudRateList();
             cbParityList.DataSource = GetParityList();
             cbDataBitsList.DataSource = GetDataBitsList();
             cbStopBitsList.DataSource = GetStopBitsList();
@@ -1257,7 +1257,7 @@ namespace EvdaRio
         #endregion
         #region Event Function
         #region Baud
-        private string[] GetRautBitsList()
+        private string[] GetBaudRateList()
         {
             return (new string[] { "110", "300", "600", "1200", "2400", "4800", "9600", "14400", "19200", "38400", "56000", "57600", "115200", "128000", "256000" });
         }
