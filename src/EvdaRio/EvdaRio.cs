@@ -2325,13 +2325,13 @@ namespace EvdaRio
             print.WriteUsb(fs1, Sendcmd, (ushort)Sendcmd.Length);//0
         }
 
-        public static string str1 = "1FC9";
-        public static string str2 = "009B";
+        public static string strVid = "1FC9";
+        public static string strPid = "009B";
 
         /// <summary>
         /// These are the ASCII codes of the four text characters, not the parsed hex number.
         /// </summary>
-        public static byte[] vid = System.Text.Encoding.ASCII.GetBytes(str1);
-        public static byte[] pid = System.Text.Encoding.ASCII.GetBytes(str2);
+        public static byte[] vid = System.Text.Encoding.ASCII.GetBytes(strVid);
+        public static byte[] pid = System.Text.Encoding.ASCII.GetBytes(strPid);
     }
 }
