@@ -30,7 +30,7 @@ namespace PrinterUpdateTool.Tests
                 Assert.True(FormRun.Pump(() => Connected(run)));
                 Assert.Equal("关闭端口", run.Get<Button>("btOpen_Close_Port").Text);
                 run.Click("btOpen_Close_Port");
-                Assert.Equal(-1, run.Form.fs);
+                Assert.Equal(-1, run.Form.usbHandle);
                 Assert.Equal("已断开", run.Get<Label>("lbStateMsg").Text);
                 Assert.Equal("打开端口", run.Get<Button>("btOpen_Close_Port").Text);
                 run.Call("pic2120State_Click", null, EventArgs.Empty);
@@ -44,7 +44,7 @@ namespace PrinterUpdateTool.Tests
             using (FormRun run = new FormRun())
             {
                 run.Click("btOpen_Close_Port");
-                Assert.Equal(-1, run.Form.fs);
+                Assert.Equal(-1, run.Form.usbHandle);
                 Assert.Equal("已断开", run.Get<Label>("lbStateMsg").Text);
             }
         }

@@ -32,7 +32,7 @@ namespace PrinterUpdateTool.Tests
         private static FormRun ConnectedRun()
         {
             FormRun run = new FormRun("USB001");
-            Assert.True(FormRun.Pump(() => run.Form.fs >= 0));
+            Assert.True(FormRun.Pump(() => run.Form.usbHandle >= 0));
             return run;
         }
 

@@ -554,13 +554,13 @@ namespace EvdaRio
         /// USB handle returned by print.OpenUsb; -1 means closed. Every update action refuses to
         /// run while it is negative.
         /// </summary>
-        public int fs = -1;
+        public int usbHandle = -1;
 
         /// <summary>
         /// The same handle narrowed to ushort, which is the form print.WriteUsb and print.CloseUsb
         /// take.
         /// </summary>
-        public ushort fs1;
+        public ushort usbHandle16;
 
         private bool ConnetingState = false;
         private bool lbStateMsgChange = true;
@@ -1049,10 +1049,10 @@ namespace EvdaRio
         {
             if (PortType == PORTUSB) {
                 // The handle still open, as on a device change, is closed before reopening.
-                if (fs >= 0) print.CloseUsb(fs1);
-                fs = print.OpenUsb(vid,pid);
-                fs1 = (ushort)fs;
-                if (fs>=0) {
+                if (usbHandle >= 0) print.CloseUsb(usbHandle16);
+                usbHandle = print.OpenUsb(vid,pid);
+                usbHandle16 = (ushort)usbHandle;
+                if (usbHandle>=0) {
                     PortState = true;
                 } else {
                     PortState = false;
@@ -1074,10 +1074,10 @@ namespace EvdaRio
         public void EndPrinter()//
         {
             if (PortType == PORTUSB) {
-                bool bRst=print.CloseUsb(fs1);
-                // Resetting fs to -1 is what makes the update and clear-font buttons refuse to
-                // write.
-                fs = -1;
+                bool bRst=print.CloseUsb(usbHandle16);
+                // Resetting usbHandle to -1 is what makes the update and clear-font buttons refuse
+                // to write.
+                usbHandle = -1;
                 PortState = false;
             } else if (PortType == PORTUART) {
                 if (serialPort_GP.IsOpen) serialPort_GP.Close();
@@ -1116,7 +1116,7 @@ namespace EvdaRio
                  }
              }           
             // USB sends here go through NewUsb. Firmware, font and logo traffic instead goes
-            // through print.WriteUsb on the fs1 handle.
+            // through print.WriteUsb on usbHandle16.
             if (PortType == PORTUSB)
                 NewUsb.SendData2USB(str,str.Length);
             else if (PortType == PORTUART)
@@ -1168,11 +1168,11 @@ namespace EvdaRio
             {
                 case PORTUSB:
                     // The current handle or socket is closed before reopening, so that each
-                    // attempt starts fresh. For USB, fs stays negative when the open fails.
-                    print.CloseUsb(fs1);
-                    fs = print.OpenUsb(vid,pid);
-                    fs1 = (ushort)fs;
-                    if (fs >= 0)
+                    // attempt starts fresh. For USB, usbHandle stays negative when the open fails.
+                    print.CloseUsb(usbHandle16);
+                    usbHandle = print.OpenUsb(vid,pid);
+                    usbHandle16 = (ushort)usbHandle;
+                    if (usbHandle >= 0)
                         PortState = true;
                     else
                         PortState = false;
@@ -1965,7 +1965,7 @@ namespace EvdaRio
                     {
                         buffer[j] = UploadFileData[i];
                     }
-                    print.WriteUsb(fs1, buffer, (ushort)buffer.Length);
+                    print.WriteUsb(usbHandle16, buffer, (ushort)buffer.Length);
 
                     // The progress value counts packs sent, so it stays within Maximum =
                     // UpdataPackCount.
@@ -1985,7 +1985,7 @@ namespace EvdaRio
         }
         private void btn_update_Click(object sender, EventArgs e)
         {
-            if (fs < 0)
+            if (usbHandle < 0)
             {
                 MessageBox.Show("发送失败!");
                 return;
@@ -2017,7 +2017,7 @@ namespace EvdaRio
                 default:
                     { //GP_U300
 
-                        if (fs < 0)
+                        if (usbHandle < 0)
                         {
                             MessageBox.Show("发送失败!");
                             return;
@@ -2047,9 +2047,9 @@ namespace EvdaRio
                             byte[] PrefixData = new byte[12] { 0x1F, 0x1B, 0x1F, 0x1F, 0x1B, 0x1F, 0x1F, 0x1B, 0x1F, 0x02, 0x03, 0x04 };
 
                             Array.ConstrainedCopy(UploadFileData, UploadFileData.Length - 8 - 64, SendData, 0, 64);
-                            print.WriteUsb(fs1, PrefixData, (ushort)PrefixData.Length);
-                        print.WriteUsb(fs1, intToBytes(UploadFileData.Length), (ushort)(intToBytes(UploadFileData.Length)).Length);
-                        print.WriteUsb(fs1, SendData, (ushort)SendData.Length);
+                            print.WriteUsb(usbHandle16, PrefixData, (ushort)PrefixData.Length);
+                        print.WriteUsb(usbHandle16, intToBytes(UploadFileData.Length), (ushort)(intToBytes(UploadFileData.Length)).Length);
+                        print.WriteUsb(usbHandle16, SendData, (ushort)SendData.Length);
 
                         }
                         else
@@ -2062,7 +2062,7 @@ namespace EvdaRio
                     }
                 case 1:
                     {//ttf
-                        if (fs < 0)
+                        if (usbHandle < 0)
                         {
                             MessageBox.Show("发送失败!");
                             return;
@@ -2087,17 +2087,17 @@ namespace EvdaRio
                         byte[] FileName= System.Text.Encoding.Default.GetBytes(UploadFileName+ UploadFileExte);
                         byte[] FileNameLen = new byte[1]{ Convert.ToByte(FileName.Length+1) };
                         byte[] FlashType = new byte[1]{ 0x00 };
-                        print.WriteUsb(fs1, Sendcmd, (ushort)Sendcmd.Length);//0
-                        print.WriteUsb(fs1, FileNameLen, (ushort)FileNameLen.Length);
-                        print.WriteUsb(fs1, FileName, (ushort)FileName.Length);
-                        print.WriteUsb(fs1, FlashType, (ushort)FlashType.Length);
-                        print.WriteUsb(fs1, intToBytes(UploadFileData.Length), (ushort)(intToBytes(UploadFileData.Length)).Length);
+                        print.WriteUsb(usbHandle16, Sendcmd, (ushort)Sendcmd.Length);//0
+                        print.WriteUsb(usbHandle16, FileNameLen, (ushort)FileNameLen.Length);
+                        print.WriteUsb(usbHandle16, FileName, (ushort)FileName.Length);
+                        print.WriteUsb(usbHandle16, FlashType, (ushort)FlashType.Length);
+                        print.WriteUsb(usbHandle16, intToBytes(UploadFileData.Length), (ushort)(intToBytes(UploadFileData.Length)).Length);
 
                     }
                     break;
                 case 2:
                     {//default logo
-                        if (fs < 0)
+                        if (usbHandle < 0)
                         {
                             MessageBox.Show("发送失败!");
                             return;
@@ -2110,8 +2110,8 @@ namespace EvdaRio
                         // Logo restore sends only the command and the data length here; Update_PB
                         // then streams the resource bytes.
                         byte[] Sendcmd2 = new byte[8] { 0x1F, 0x1B, 0x1F, 0x20, 0x10, 0x01, 0x20, 0x02 };
-                        print.WriteUsb(fs1, Sendcmd2, (ushort)Sendcmd2.Length);//0
-                        print.WriteUsb(fs1, intToBytes(UploadFileData.Length), (ushort)((intToBytes(UploadFileData.Length)).Length));
+                        print.WriteUsb(usbHandle16, Sendcmd2, (ushort)Sendcmd2.Length);//0
+                        print.WriteUsb(usbHandle16, intToBytes(UploadFileData.Length), (ushort)((intToBytes(UploadFileData.Length)).Length));
 
                         break;
                     }
@@ -2316,13 +2316,13 @@ namespace EvdaRio
 
         private void btn_clear_ttf_Click(object sender, EventArgs e)
         {
-            if (fs < 0)
+            if (usbHandle < 0)
             {
                 MessageBox.Show("发送失败!");
                 return;
             }
             byte[] Sendcmd = new byte[8] { 0x1F, 0x1B, 0x1F, 0x20, 0x10, 0x01, 0x50, 0x05 };
-            print.WriteUsb(fs1, Sendcmd, (ushort)Sendcmd.Length);//0
+            print.WriteUsb(usbHandle16, Sendcmd, (ushort)Sendcmd.Length);//0
         }
 
         public static string strVid = "1FC9";
