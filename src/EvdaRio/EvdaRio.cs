@@ -881,16 +881,16 @@ namespace EvdaRio
         #region LPT
         private string[] GetLptList()
         {
-            RegistryKey keyCom = Microsoft.Win32.Registry.LocalMachine.OpenSubKey("HARDWARE").OpenSubKey("DEVICEMAP").OpenSubKey("PARALLEL PORTS");
+            RegistryKey keyLpt = Microsoft.Win32.Registry.LocalMachine.OpenSubKey("HARDWARE").OpenSubKey("DEVICEMAP").OpenSubKey("PARALLEL PORTS");
             // A machine without parallel ports has no such key; UpDatacbComList takes null as no ports.
-            if (keyCom == null)
+            if (keyLpt == null)
                 return null;
-            string[] sSubKeys = keyCom.GetValueNames();
-            string[] sCom = new string[sSubKeys.Length];
+            string[] sSubKeys = keyLpt.GetValueNames();
+            string[] sLpt = new string[sSubKeys.Length];
             for (int i = 0; i < sSubKeys.Length; i++)
-                sCom[i] = keyCom.GetValue(sSubKeys[i], "LPTL-1").ToString().Substring(12, 4);
-            keyCom.Close();
-            return sCom;
+                sLpt[i] = keyLpt.GetValue(sSubKeys[i], "LPTL-1").ToString().Substring(12, 4);
+            keyLpt.Close();
+            return sLpt;
         }
         #endregion
         #region Set
@@ -2005,9 +2005,9 @@ namespace EvdaRio
                     UploadFileExte= System.IO.Path.GetExtension(UploadFilePath);
                     // The file is read only for types 0 and 1. UploadFileData for type 2 is set
                     // inside the switch.
-                    StreamReader sw = new StreamReader(UploadFilePath);
-                    UploadFileData = StreamToBytes(sw.BaseStream);
-                    sw.Close();
+                    StreamReader reader = new StreamReader(UploadFilePath);
+                    UploadFileData = StreamToBytes(reader.BaseStream);
+                    reader.Close();
                 }
             }
 
