@@ -690,8 +690,7 @@ namespace EvdaRio
             //get file version
 
             Version version = new Version(Application.ProductVersion);
-            string str = version.ToString();
-            this.Text = this.Text + "  V" + str;
+            this.Text = this.Text + "  V" + version.ToString();
             ReadSettings();
             // Selecting index 0 raises cbPort_SelectedIndexChanged, which makes USB the starting
             // port type.
@@ -745,9 +744,8 @@ namespace EvdaRio
                 pxfm = PixelFormat.Format4bppIndexed;
             if (nColors > 16)
                 pxfm = PixelFormat.Format8bppIndexed;
-            ColorPalette plt;
             Bitmap bmp = new Bitmap(1, 1, pxfm);
-            plt = bmp.Palette;
+            ColorPalette plt = bmp.Palette;
             bmp.Dispose();
             return plt;
         }
@@ -822,33 +820,19 @@ namespace EvdaRio
         }
         public Stream BytesToStream(byte[] bytes)
         {
-            Stream stream = new MemoryStream(bytes);
-            return stream;
+            return new MemoryStream(bytes);
         }
         static public string ASCIIByteToString(byte[] characters)
         {
-            ASCIIEncoding encoding = new ASCIIEncoding();
-
-            string constructedString = encoding.GetString(characters);
-
-            return (constructedString);
-
+            return new ASCIIEncoding().GetString(characters);
         }
         static public string UnicodeByteToString(byte[] characters)
         {
-            UnicodeEncoding encoding = new UnicodeEncoding();
-
-            string constructedString = encoding.GetString(characters);
-
-            return (constructedString);
-
+            return new UnicodeEncoding().GetString(characters);
         }
         static public string DefaultByteToString(byte[] characters)
         {
-            string constructedString = (Encoding.Default).GetString(characters);
-
-            return (constructedString);
-
+            return Encoding.Default.GetString(characters);
         }
         /// <summary>
         /// size must not exceed buf.Length.
@@ -951,7 +935,7 @@ namespace EvdaRio
             string readTemp = textReader.ReadToEnd();
             if (readTemp != "")
             {
-                string[] readTempString = new string[0];
+                string[] readTempString;
                 // A value exists only when both tags are present.
                 // "x<Baudrate_Start>9600<Baudrate_End>y" splits to {"x", "9600", "y"}, so Length >
                 // 2 and [1] is the value.
@@ -997,9 +981,8 @@ namespace EvdaRio
                 ipaddresss = "192.168.123.100";
             IpAddressHost = ipaddresss;
 
-            string[] IpNum;
             // The address must have four dot-separated parts, or the indexing below throws.
-            IpNum = ipaddresss.Split('.');
+            string[] IpNum = ipaddresss.Split('.');
             tbIPaddresss1.Text = IpNum[0];
             tbIPaddresss2.Text = IpNum[1];
             tbIPaddresss3.Text = IpNum[2];
@@ -1074,7 +1057,7 @@ namespace EvdaRio
         public void EndPrinter()//
         {
             if (PortType == PORTUSB) {
-                bool bRst=print.CloseUsb(usbHandle16);
+                print.CloseUsb(usbHandle16);
                 // Resetting usbHandle to -1 is what makes the update and clear-font buttons refuse
                 // to write.
                 usbHandle = -1;
@@ -1521,9 +1504,7 @@ namespace EvdaRio
             // part such as "300" fails TryParse and leaves the previous address in place.
             if (tbIPaddresss1.Text != "" && tbIPaddresss2.Text != "" && tbIPaddresss3.Text != "" && tbIPaddresss4.Text != "")
             {
-                string ipText;
-                ipText = "";
-                ipText = tbIPaddresss1.Text + "." + tbIPaddresss2.Text + "." + tbIPaddresss3.Text + "." + tbIPaddresss4.Text;
+                string ipText = tbIPaddresss1.Text + "." + tbIPaddresss2.Text + "." + tbIPaddresss3.Text + "." + tbIPaddresss4.Text;
                 IPAddress ip;
                 if (IPAddress.TryParse(ipText, out ip))
                     IpAddressHost = ipText;
@@ -1774,33 +1755,27 @@ namespace EvdaRio
         /// </summary>
         private void RevAppend(byte[] ReceData, int DataLength)
         {
-            string MsgReceTemp = "";
-
-            bool bSaveFile = false;
-
-            int newLen = DataLength;//区分新旧数据
             int ReceNumTemp = m_ReceNum;
-            m_ReceNum += (int)newLen;
-            if (m_ReceNum > (int)ReceMaxNun)
+            m_ReceNum += DataLength;
+            if (m_ReceNum > ReceMaxNun)
             {
-                bSaveFile = true;
                 // Past the limit the buffer starts again with the bytes that overflowed it.
                 int num = m_ReceNum - (int)ReceMaxNun;
                 while ((num - ReceMaxNun > ReceMaxNun)) ;
                 int i;
                 for (i = num - 1; i >= 0; i--)
-                    ReceData_Save[i] = ReceData[newLen - (num - 1 - i) - 1];
+                    ReceData_Save[i] = ReceData[DataLength - (num - 1 - i) - 1];
                     m_ReceNum = num;            
             }
             else
             {
                 if (ReceNumTemp == 0)
                 {
-                    for (int i = 0; i < newLen; i++)
+                    for (int i = 0; i < DataLength; i++)
                         ReceData_Save[i] = ReceData[i];
                 }
                 else {
-                    for (int i = 0; i < newLen; i++)
+                    for (int i = 0; i < DataLength; i++)
                         ReceData_Save[ReceNumTemp + i] = ReceData[i];
                 }
 
@@ -1949,8 +1924,7 @@ namespace EvdaRio
             if (pb_update_progress.InvokeRequired)
             {
 
-                UpdateDelegate UpdatePBDelegate = new UpdateDelegate(Update_PB);
-                pb_update_progress.Invoke(UpdatePBDelegate);
+                pb_update_progress.Invoke(new UpdateDelegate(Update_PB));
             }
             else
             {
@@ -2182,8 +2156,7 @@ namespace EvdaRio
             // runs.
             if (m.Msg == WM_DEVICECHANGE) //如果收到的消息是WM_DEVICECHANGE,说明是设备改变消息
             {
-                IntPtr result = m.WParam;
-                switch (result.ToInt32())
+                switch (m.WParam.ToInt32())
                 {
                     case DBT_DEVICEARRIVAL: //插上了设备
                         break;
