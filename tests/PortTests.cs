@@ -102,7 +102,7 @@ namespace PrinterUpdateTool.Tests
             {
                 Assert.Equal("已断开", run.Get<Label>("lbStateMsg").Text);
                 File.WriteAllBytes("USB001", new byte[0]);
-                Message plug = Message.Create(run.Form.Handle, 0x0219, (IntPtr)0x0007, IntPtr.Zero);
+                Message plug = Message.Create(run.Form.Handle, EvdaRio.EvdaRio.WM_DEVICECHANGE, (IntPtr)EvdaRio.EvdaRio.DBT_DEVNODES_CHANGED, IntPtr.Zero);
                 run.Call("WndProc", plug);
                 Assert.True(FormRun.Pump(() => Connected(run)));
             }

@@ -1082,7 +1082,7 @@ namespace EvdaRio
                  // Keeps a running byte sum split over two ulongs, with m_SendSum_H counting wraps
                  // of m_SendSum_L. The sum grows even for PORTDRIVE, where nothing is sent.
                  ulong a=ulong.MaxValue-m_SendSum_L;
-                 if(a>0x7fffffff)
+                 if(a>int.MaxValue)
                  {
                      m_SendSum_L+=b;
                  }
