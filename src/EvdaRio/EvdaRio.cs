@@ -1075,9 +1075,9 @@ namespace EvdaRio
                 PortState = false;
             }
         }
-        public void  SendData2Printer(byte[] str)
+        public void  SendData2Printer(byte[] data)
         {
-             foreach (byte b in str)
+             foreach (byte b in data)
              {
                  // Keeps a running byte sum split over two ulongs, with m_SendSum_H counting wraps
                  // of m_SendSum_L. The sum grows even for PORTDRIVE, where nothing is sent.
@@ -1101,15 +1101,15 @@ namespace EvdaRio
             // USB sends here go through NewUsb. Firmware, font and logo traffic instead goes
             // through print.WriteUsb on usbHandle16.
             if (PortType == PORTUSB)
-                NewUsb.SendData2USB(str,str.Length);
+                NewUsb.SendData2USB(data,data.Length);
             else if (PortType == PORTUART)
-                UartSendData(str, str.Length);
+                UartSendData(data, data.Length);
             else if (PortType == PORTDRIVE) 
                 return;
             else if (PortType == PORTSOCKET) 
-                SocketSend(str);
+                SocketSend(data);
             else if (PortType == PORTLPT)
-                NewLpt.SendData2LPT(m_CurrentLptPort, str);
+                NewLpt.SendData2LPT(m_CurrentLptPort, data);
         }
         public void  SendData2Printer(string str)
         {
