@@ -311,7 +311,7 @@ namespace EvdaRio
             resources.ApplyResources(this.cbComList, "cbComList");
             this.cbComList.Name = "cbComList";
             this.cbComList.DropDown += new System.EventHandler(this.cbComList_DropDown);
-            this.cbComList.SelectedIndexChanged += new System.EventHandler(this.cbComList_TextChanged);
+            this.cbComList.SelectedIndexChanged += new System.EventHandler(this.cbComList_SelectedIndexChanged);
             // 
             // cbFlowCtrlList
             // 
@@ -324,7 +324,7 @@ namespace EvdaRio
             resources.GetString("cbFlowCtrlList.Items3")});
             resources.ApplyResources(this.cbFlowCtrlList, "cbFlowCtrlList");
             this.cbFlowCtrlList.Name = "cbFlowCtrlList";
-            this.cbFlowCtrlList.SelectedIndexChanged += new System.EventHandler(this.cbFlowCtrlList_TextChanged);
+            this.cbFlowCtrlList.SelectedIndexChanged += new System.EventHandler(this.cbFlowCtrlList_SelectedIndexChanged);
             // 
             // cbDataBitsList
             // 
@@ -332,7 +332,7 @@ namespace EvdaRio
             this.cbDataBitsList.FormattingEnabled = true;
             resources.ApplyResources(this.cbDataBitsList, "cbDataBitsList");
             this.cbDataBitsList.Name = "cbDataBitsList";
-            this.cbDataBitsList.SelectedIndexChanged += new System.EventHandler(this.cbDataBitsList_TextChanged);
+            this.cbDataBitsList.SelectedIndexChanged += new System.EventHandler(this.cbDataBitsList_SelectedIndexChanged);
             // 
             // lbFlowCtrlList
             // 
@@ -350,7 +350,7 @@ namespace EvdaRio
             this.cbParityList.FormattingEnabled = true;
             resources.ApplyResources(this.cbParityList, "cbParityList");
             this.cbParityList.Name = "cbParityList";
-            this.cbParityList.SelectedIndexChanged += new System.EventHandler(this.cbParityList_TextChanged);
+            this.cbParityList.SelectedIndexChanged += new System.EventHandler(this.cbParityList_SelectedIndexChanged);
             // 
             // cbStopBitsList
             // 
@@ -358,7 +358,7 @@ namespace EvdaRio
             this.cbStopBitsList.FormattingEnabled = true;
             resources.ApplyResources(this.cbStopBitsList, "cbStopBitsList");
             this.cbStopBitsList.Name = "cbStopBitsList";
-            this.cbStopBitsList.SelectedIndexChanged += new System.EventHandler(this.cbStopBitsList_TextChanged);
+            this.cbStopBitsList.SelectedIndexChanged += new System.EventHandler(this.cbStopBitsList_SelectedIndexChanged);
             // 
             // lbParityList
             // 
@@ -376,7 +376,7 @@ namespace EvdaRio
             this.cbBaudRateList.FormattingEnabled = true;
             resources.ApplyResources(this.cbBaudRateList, "cbBaudRateList");
             this.cbBaudRateList.Name = "cbBaudRateList";
-            this.cbBaudRateList.SelectedIndexChanged += new System.EventHandler(this.cbBaudRateList_TextChanged);
+            this.cbBaudRateList.SelectedIndexChanged += new System.EventHandler(this.cbBaudRateList_SelectedIndexChanged);
             // 
             // lbBaudRateList
             // 
@@ -1365,7 +1365,7 @@ namespace EvdaRio
             }
         }
 
-        private void cbComList_TextChanged(object sender, EventArgs e)
+        private void cbComList_SelectedIndexChanged(object sender, EventArgs e)
         {
             // Index -1 means the list was just emptied or rebound. Returning here avoids a connect
             // attempt with no port name.
@@ -1402,7 +1402,7 @@ namespace EvdaRio
         /// These lists are DropDownList, so the text is always one of the list values that
         /// int.Parse and Enum.Parse accept. On an open port the new value takes effect immediately.
         /// </summary>
-        private void cbBaudRateList_TextChanged(object sender, EventArgs e)
+        private void cbBaudRateList_SelectedIndexChanged(object sender, EventArgs e)
         {
             if (cbBaudRateList.Text != "")
             {
@@ -1411,7 +1411,7 @@ namespace EvdaRio
             }
         }
 
-        private void cbDataBitsList_TextChanged(object sender, EventArgs e)
+        private void cbDataBitsList_SelectedIndexChanged(object sender, EventArgs e)
         {
             if (cbDataBitsList.Text != "")
             {
@@ -1420,7 +1420,7 @@ namespace EvdaRio
             }
         }
 
-        private void cbStopBitsList_TextChanged(object sender, EventArgs e)
+        private void cbStopBitsList_SelectedIndexChanged(object sender, EventArgs e)
         {
             if (cbStopBitsList.Text != "")
             {
@@ -1429,7 +1429,7 @@ namespace EvdaRio
             }
         }
 
-        private void cbParityList_TextChanged(object sender, EventArgs e)
+        private void cbParityList_SelectedIndexChanged(object sender, EventArgs e)
         {
             if (cbParityList.Text != "")
             {
@@ -1438,7 +1438,7 @@ namespace EvdaRio
             }
         }
 
-        private void cbFlowCtrlList_TextChanged(object sender, EventArgs e)
+        private void cbFlowCtrlList_SelectedIndexChanged(object sender, EventArgs e)
         {
             if (cbFlowCtrlList.Text != "")
             {
